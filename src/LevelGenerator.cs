@@ -294,7 +294,7 @@ public class LevelGenerator : MonoBehaviour
 		if (TurtleAI.Instance.weaponType == TurtleAI.WeaponType.Rocket){
 			spawn = spawn_rocket;
 		}
-		if (TurtleAI.Instance.weaponType == TurtleAI.WeaponType.Laser){
+		if (TurtleAI.Instance.weaponType == TurtleAI.WeaponType.FireShotgan){
 			spawn = spawn_laser;
 		}
 	}
