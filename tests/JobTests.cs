@@ -191,6 +191,11 @@ public class JobTests
         double stopped = Engine.Seconds;
         Play.Until(() => Play.Player != player && PlayerManager.Instance.CurrentLives == 1, 2);
         Assert.InRange(Engine.Seconds - stopped, 1, 1.1);
+        double restarted = Engine.Seconds;
+        AudioSource audio = AudioManager.Instance.GetComponent<AudioSource>();
+        int shots = audio.oneShots;
+        Play.Until(() => audio.oneShots > shots, 4);
+        Assert.InRange(Engine.Seconds - restarted, 3.05, 3.15);
         Assert.Equal(0.2f, Generator.scrollSpeed);
         Assert.False(PlayerManager.Instance.isPreyCollide);
         Play.Run(0.1f);
