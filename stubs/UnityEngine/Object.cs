@@ -39,10 +39,10 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        /// <summary>Takes effect at the end of the frame.</summary>
+        /// <summary>Destroys a GameObject and its children at the end of the frame.</summary>
         public static void Destroy(Object o)
         {
-            if (o) Engine.destroyQueue.Add((o as GameObject) ?? ((Component)o).gameObject);
+            if (o) Engine.destroyQueue.Add((GameObject)o);
         }
 
         public static Object Instantiate(Object original)
