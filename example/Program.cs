@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The start: Unity's part. It builds the scenes, runs the frames, presses what a player would
 /// press and prints a line for each change a screen would show.
-/// Arguments: [en|ru] [level] [moves of u and d] [ModesManager.GameMode].
+/// Arguments: [en|ru] [level] [moves of u and d] [ModesManager.GameMode] [LevelGenerator.GameCharacter].
 /// </summary>
 public static class Program
 {
@@ -19,6 +19,8 @@ public static class Program
         int level = args.Length > 1 ? int.Parse(args[1]) : 1;
         string moves = args.Length > 2 ? args[2] : "";
         if (args.Length > 3) Scenes.Mode = Enum.Parse<ModesManager.GameMode>(args[3]);
+        if (args.Length > 4) Scenes.Character = Enum.Parse<LevelGenerator.GameCharacter>(args[4]);
+        bool hunter = Scenes.Character == LevelGenerator.GameCharacter.Hunter;
 
         Engine.Reset();
         Scenes.Register();
@@ -30,6 +32,9 @@ public static class Program
         RunUntil(() => LevelsController.Instance.MouseHandlerOn);
         LevelsController.Instance.LevelClick(level);
         RunUntil(() => !LoadScreen.Instance.isShowScreen && PlayerManager.Instance.Prey);
+        // The restart's delayed bullet clear puts the turtle back at its start 0.1 s in, so the
+        // hunter's first press waits for it.
+        if (hunter) Run(0.1f);
         double start = Engine.Seconds;
         for (int ii = 0; ii < moves.Length; ii++)
         {
@@ -37,14 +42,23 @@ public static class Program
             if (move == 'u') PlayerManager.Instance.MovingUp();
             if (move == 'd') PlayerManager.Instance.MovingDown();
             Run(0.5f);
-            Say("height", "press " + (ii + 1) + ": player at y " + GameObject.FindWithTag("Player").transform.position.y.ToString("0.0") + " after " + move);
+            Say("height", "press " + (ii + 1) + ": " + (hunter ? "turtle" : "player") + " at y " + GameObject.FindWithTag(hunter ? "Turtle" : "Player").transform.position.y.ToString("0.0") + " after " + move);
             Run(0.5f);
         }
         Run((float)(start + 30 - Engine.Seconds));
         Transform rockfall = GameObject.Find("Rockfall").transform;
         for (int ii = 0; ii < rockfall.childCount; ii++) rockfall.GetChild(ii).GetComponent<StalaktitEvents>().StopAnim();
         Run(7);
-        LevelGenerator.Instance.Pause();
+        UI.Instance.PauseClick();
+        Frames(10);
+        UI.Instance.ContinueClick();
+        Run(2);
+        UI.Instance.PauseClick();
+        Frames(10);
+        UI.Instance.RestartClick();
+        Run(2);
+        UI.Instance.PauseClick();
+        Frames(10);
         UI.Instance.QuitToMenuClick();
         RunUntil(() => LevelsController.Instance.LevelMenuVisible);
         UI.Instance.QuitClick();
@@ -55,6 +69,16 @@ public static class Program
     {
         double end = Engine.Seconds + seconds;
         RunUntil(() => Engine.Seconds + 1e-6 >= end);
+    }
+
+    /// <summary>Frames, whatever game time they take; none while time stands still.</summary>
+    static void Frames(int count)
+    {
+        for (int ii = 0; ii < count; ii++)
+        {
+            Engine.Frame();
+            Report();
+        }
     }
 
     static void RunUntil(Func<bool> done)
@@ -86,6 +110,14 @@ public static class Program
         AudioSource sounds = AudioManager.Instance.GetComponent<AudioSource>();
         if (sounds.lastOneShot) Say("shot", "shot " + sounds.oneShots + ": " + sounds.lastOneShot.name);
         if (UI.Instance.LivesText.text != "") Say("lives", "lives " + UI.Instance.LivesText.text);
+        if (UI.Instance.Interface.activeInHierarchy) Say("pause", "pause menu " + (UI.Instance.PauseMenu.activeInHierarchy ? "shown" : "hidden") + ", time scale " + Time.timeScale);
+        Transform rockfall = GameObject.Find("Rockfall").transform;
+        for (int ii = 0; ii < rockfall.childCount; ii++)
+        {
+            StalaktitEvents stalaktit = rockfall.GetChild(ii).GetComponent<StalaktitEvents>();
+            string state = stalaktit.GetComponent<Animator>().state;
+            Say(stalaktit.name, state == null ? null : "stalactite " + stalaktit.NumberStalaktit + (state == "Start" ? " back at y " + stalaktit.transform.position.y.ToString("0.0") : " falls"));
+        }
         AdMobPlugin banner = AdMobPlugin.Instance;
         if (banner.loaded) Say("banner", "banner " + banner.configuredSize + " loaded" + (banner.shown ? " shown" : " hidden"));
         GameObject now = GameObject.FindWithTag("Player");

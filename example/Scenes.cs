@@ -11,6 +11,7 @@ public static class Scenes
 {
     public static ModesManager.GameMode Mode = ModesManager.GameMode.AlexeeseMode;
     public static ModesManager.TypeBuild Build = ModesManager.TypeBuild.Dev;
+    public static LevelGenerator.GameCharacter Character = LevelGenerator.GameCharacter.Prey;
     /// <summary>The lane heights, Line1 to Line4; the player starts in lane 2.</summary>
     public static readonly float[] Lanes = { -6, -2, 2, 6 };
 
@@ -134,13 +135,15 @@ public static class Scenes
 
         TurtleAI turtle = Obj("TurtleAI", null, null, -20, Lanes[1], typeof(TurtleAI)).GetComponent<TurtleAI>();
         turtle.ShotInterval = 3;
-        Obj("Turtle", "Turtle", turtle.transform, 0, 0, typeof(MeshRenderer));
+        // Each character's collider is switched on by PlayerManager.RestartInvoke when it is played.
+        Obj("Turtle", "Turtle", turtle.transform, 0, 0, typeof(MeshRenderer), typeof(Collider), typeof(Collisions)).GetComponent<Collider>().enabled = false;
         Obj("SpawnShotgun", "BulletSpawnShotgun", turtle.transform, 2, 0);
         Obj("SpawnRocket", "BulletSpawnRocket", turtle.transform, 2, 0.5f);
         Obj("SpawnLaser", "BulletSpawnLaser", turtle.transform, 2, -0.5f);
 
         LevelGenerator generator = Obj("LevelGenerator", null, null, 0, 0, typeof(LevelGenerator)).GetComponent<LevelGenerator>();
         generator.scrollSpeed = 0.2f;
+        generator.Character = Character;
         generator.Spawner = Obj("Spawner", null, null, 30, 0).transform;
         generator.sky_renderer = Part<MeshRenderer>("Sky", null);
         generator.land_renderer = Part<MeshRenderer>("Land", null);
@@ -164,6 +167,7 @@ public static class Scenes
 
         GameObject prefab = Obj("Player", "Player", null, 5, 0, typeof(Collider), typeof(AudioSource), typeof(Collisions));
         prefab.transform.localScale = new Vector3(2, 2, 1);
+        prefab.GetComponent<Collider>().enabled = false;
         Obj("Char_Lemurzin_Invert", null, prefab.transform, 0, 0, typeof(MeshRenderer));
         Obj("Propeller_Invert", null, prefab.transform, 0, 0, typeof(MeshRenderer));
         Obj("Char_Lemurzin", null, prefab.transform, 0, 0, typeof(MeshRenderer), typeof(Animator));
@@ -178,6 +182,9 @@ public static class Scenes
             stalaktit.NumberStalaktit = ii;
             stalaktit.behavior = ii % 2 == 1 ? StalaktitEvents.Behavior.CoordDestroy : StalaktitEvents.Behavior.TimeDestroy;
         }
+
+        // Nothing is bought here: its flags stay off unless a test turns them on.
+        Obj("PaidContent", null, null, 0, 0, typeof(PaidContent));
     }
 
     /// <summary>

@@ -102,10 +102,47 @@ public class UI : MonoBehaviour
     }
 
     /// <summary>
-    /// The pause menu's exit to the level menu, shown when the count ends.
+    /// The pause button of the interface: time stops under the pause menu and its banner. EscapeBlock
+    /// keeps a second pause off until ContinueClick or GameRestart clears it.
+    /// </summary>
+    public void PauseClick()
+    {
+        if (!EscapeBlock)
+        {
+            EscapeBlock = true;
+            Time.timeScale = 0;
+            SetPauseMenu(true, true, true);
+            LoadScreen.Instance.ShowBanner();
+        }
+    }
+
+    /// <summary>
+    /// The pause menu's way back to the level.
+    /// </summary>
+    public void ContinueClick()
+    {
+        SetPauseMenu(false, false, false);
+        LoadScreen.Instance.HideBanner();
+        EscapeBlock = false;
+        Time.timeScale = 1;
+    }
+
+    /// <summary>
+    /// The pause menu's restart of the level; GameRestart hides the menu and lets time run.
+    /// </summary>
+    public void RestartClick()
+    {
+        LevelGenerator.Instance.GameRestart("Restart");
+    }
+
+    /// <summary>
+    /// The pause menu's exit to the level menu, shown when the count ends. Time runs again, for
+    /// the count runs on invokes.
     /// </summary>
     public void QuitToMenuClick()
     {
+        Time.timeScale = 1;
+        SetPauseMenu(false, false, false);
         LoadScreen.Instance.ThisIsQuitToMenu = true;
         LoadScreen.Instance.FakeLoading();
     }
@@ -115,6 +152,7 @@ public class UI : MonoBehaviour
     /// </summary>
     public void QuitClick()
     {
+        Time.timeScale = 1;
         LoadScreen.Instance.ThisIsQuit = true;
         LoadScreen.Instance.FakeLoading();
     }

@@ -75,17 +75,46 @@ public class JobTests
     }
 
     [Fact]
-    public void PauseMenuExitsReachTheLevelMenuAndQuit()
+    public void PauseMenuStopsTimeThenContinuesRestartsOrLeaves()
     {
         Play.Game();
         Play.Level(1);
-        UI.Instance.QuitToMenuClick();
-        Assert.True(Screen.isShowScreen);
+        UI ui = UI.Instance;
+        AudioSource audio = AudioManager.Instance.GetComponent<AudioSource>();
+        Transform swarm = Generator.level_1[0].transform;
+        Play.Run(2.8f);
+        float swarmX = swarm.position.x, playerY = Play.Player.transform.position.y;
+        ui.PauseClick();
+        PlayerManager.Instance.MovingUp();
+        for (int ii = 0; ii < 50; ii++) Engine.Frame();
+        Assert.Equal((swarmX, playerY, 0), (swarm.position.x, Play.Player.transform.position.y, audio.oneShots));
+        Assert.True(ui.PauseMenu.activeInHierarchy && ui.PauseButtons.activeInHierarchy && ui.PauseExits.activeInHierarchy && AdMobPlugin.Instance.shown);
+        ui.ContinueClick();
+        Assert.False(ui.PauseMenu.activeInHierarchy || ui.PauseButtons.activeInHierarchy || ui.PauseExits.activeInHierarchy || AdMobPlugin.Instance.shown);
+        Play.Run(0.3f);
+        Assert.True(swarm.position.x < swarmX && audio.oneShots == 1);
+
+        ui.PauseClick();
+        ui.RestartClick();
+        Assert.Equal(Generator.level_1, Generator.stupid_obstacles);
+        Assert.Equal((30f, 1f), (swarm.position.x, Time.timeScale));
+        Assert.False(ui.PauseMenu.activeInHierarchy || ui.EscapeBlock);
+        Play.Run(0.1f);
+        Play.Press(true);
+        Assert.Equal(Scenes.Lanes[2], Play.Player.transform.position.y);
+
+        ui.PauseClick();
+        ui.QuitToMenuClick();
+        ui.PauseClick();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(ui.PauseMenu.activeInHierarchy);
         Play.Until(() => LevelsController.Instance.LevelMenuVisible, 21);
         Assert.True(LevelsController.Instance.LevelsMenu.activeInHierarchy && LevelsController.Instance.MouseHandlerOn);
         Assert.False(Screen.ThisIsQuitToMenu || Screen.isShowScreen);
-        UI.Instance.QuitClick();
-        Assert.Equal("Quitting...", Screen.LoadingText.text);
+        Play.Level(1);
+        ui.PauseClick();
+        ui.QuitClick();
+        Assert.Equal((1f, "Quitting..."), (Time.timeScale, Screen.LoadingText.text));
         Play.Until(() => Application.loadedLevelName == "quit_game", 9);
     }
 
@@ -203,6 +232,27 @@ public class JobTests
     }
 
     [Fact]
+    public void HunterMovesTheTurtleThroughTheLanesAndSinksOnTheLastHit()
+    {
+        Play.Game();
+        Generator.Character = LevelGenerator.GameCharacter.Hunter;
+        Play.Level(3);
+        Play.Run(0.1f);
+        Transform turtle = TurtleAI.Instance.transform, swarm = Generator.level_3[0].transform;
+        float lemur = Play.Player.transform.position.y;
+        Play.Press(true);
+        Assert.Equal((Scenes.Lanes[2], lemur), (turtle.position.y, Play.Player.transform.position.y));
+        Play.Press(false);
+        Play.Until(() => PlayerManager.Instance.CurrentLives == 0, 6);
+        Assert.InRange(swarm.position.x, -19f, -18f);
+        Assert.True(PlayerManager.Instance.isHunterCollide);
+        Play.Until(() => turtle.position.y < PlayerManager.Instance.maxDepth, 3);
+        Play.Until(() => PlayerManager.Instance.CurrentLives == 1, 3);
+        Assert.Equal(Scenes.Lanes[1], turtle.position.y);
+        Assert.False(PlayerManager.Instance.isHunterCollide);
+    }
+
+    [Fact]
     public void StalactitesFallWhileVisibleAndComeBack()
     {
         Play.Game();
@@ -234,7 +284,7 @@ public class JobTests
         Play.Fresh();
         Application.LoadLevel("game");
         Engine.Frame();
-        PaidContent paid = Scenes.Obj("PaidContent", null, null, 0, 0, typeof(PaidContent)).GetComponent<PaidContent>();
+        PaidContent paid = (PaidContent)Object.FindObjectOfType(typeof(PaidContent));
         paid.NoAds = paid.LemurzinLifes = paid.Premium = true;
         Play.Until(() => Screen.isShowScreen);
         Assert.False(Screen.AdsOn);

@@ -72,6 +72,8 @@ namespace UnityEngine
         /// <summary>One frame of 0.02 s of game time, times Time.timeScale.</summary>
         public static void Frame()
         {
+            // What was destroyed between frames goes before the next one starts.
+            DestroyQueued();
             frame++;
             Time.deltaTime = FrameTime * Time.timeScale;
             Seconds += Time.deltaTime;
@@ -85,8 +87,12 @@ namespace UnityEngine
                     Send(s, "Start");
                 }
             } while (scripts.Count > 0);
-            foreach (MonoBehaviour s in Scripts()) Send(s, "FixedUpdate");
-            Triggers();
+            // As in Unity, no fixed step and no trigger contact while time stands still.
+            if (Time.timeScale > 0)
+            {
+                foreach (MonoBehaviour s in Scripts()) Send(s, "FixedUpdate");
+                Triggers();
+            }
             foreach (MonoBehaviour s in Scripts()) Send(s, "Update");
             foreach (Invocation i in invokes.FindAll(i => i.due <= Seconds + Epsilon))
             {
@@ -96,9 +102,14 @@ namespace UnityEngine
             }
             foreach (Routine r in routines.ToArray())
                 if (routines.Contains(r) && r.frame < frame && r.ready()) Advance(r);
+            DestroyQueued();
+            if (levelToLoad != null) Load();
+        }
+
+        static void DestroyQueued()
+        {
             foreach (GameObject go in destroyQueue.ToArray()) Remove(go);
             destroyQueue.Clear();
-            if (levelToLoad != null) Load();
         }
 
         static List<MonoBehaviour> Scripts()
