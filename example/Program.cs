@@ -32,9 +32,6 @@ public static class Program
         RunUntil(() => LevelsController.Instance.MouseHandlerOn);
         LevelsController.Instance.LevelClick(level);
         RunUntil(() => !LoadScreen.Instance.isShowScreen && PlayerManager.Instance.Prey);
-        // The restart's delayed bullet clear puts the turtle back at its start 0.1 s in, so the
-        // hunter's first press waits for it.
-        if (hunter) Run(0.1f);
         double start = Engine.Seconds;
         for (int ii = 0; ii < moves.Length; ii++)
         {

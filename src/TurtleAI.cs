@@ -15,7 +15,6 @@ public class TurtleAI : MonoBehaviour
     [HideInInspector]
     public WeaponType weaponType;
     public float ShotInterval;
-    private Vector3 StartPosition;
 
     private static TurtleAI myInstance;
     public static TurtleAI Instance
@@ -30,11 +29,6 @@ public class TurtleAI : MonoBehaviour
         }
     }
 
-    void Start()
-    {
-        StartPosition = transform.position;
-    }
-
     public void TurtleResume()
     {
         if (!IsInvoking("Shot")) InvokeRepeating("Shot", ShotInterval, ShotInterval);
@@ -46,11 +40,11 @@ public class TurtleAI : MonoBehaviour
     }
 
     /// <summary>
-    /// Back to the start; while it shoots, the next shot is a full interval away.
+    /// While it shoots, the next shot is a full interval away. Its height is PlayerManager's, which
+    /// puts the character played back in its starting lane.
     /// </summary>
     public void RestartTurtle()
     {
-        transform.position = StartPosition;
         if (IsInvoking("Shot"))
         {
             CancelInvoke("Shot");

@@ -237,7 +237,6 @@ public class JobTests
         Play.Game();
         Generator.Character = LevelGenerator.GameCharacter.Hunter;
         Play.Level(3);
-        Play.Run(0.1f);
         Transform turtle = TurtleAI.Instance.transform, swarm = Generator.level_3[0].transform;
         float lemur = Play.Player.transform.position.y;
         Play.Press(true);
@@ -248,6 +247,7 @@ public class JobTests
         Assert.True(PlayerManager.Instance.isHunterCollide);
         Play.Until(() => turtle.position.y < PlayerManager.Instance.maxDepth, 3);
         Play.Until(() => PlayerManager.Instance.CurrentLives == 1, 3);
+        Engine.Frame();
         Assert.Equal(Scenes.Lanes[1], turtle.position.y);
         Assert.False(PlayerManager.Instance.isHunterCollide);
     }
