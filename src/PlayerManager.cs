@@ -189,9 +189,9 @@ public class PlayerManager : MonoBehaviour {
 
         anim = GameObject.FindWithTag("Character").GetComponent<Animator>();
 
-        // An all-zero quaternion, not the identity; the next MoveAndRotate overwrites it through
-        // eulerAngles when CanRotate is set.
-        thisTransform.rotation = new Quaternion(0, 0, 0, 0);
+        // Upright again; the next MoveAndRotate overwrites it through eulerAngles when CanRotate
+        // is set.
+        thisTransform.rotation = Quaternion.identity;
 
         xPos = 5;
         yPos = -10;

@@ -57,6 +57,8 @@ namespace UnityEngine
             this.w = w;
         }
 
+        public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+
         /// <summary>Degrees; turns about z, then x, then y.</summary>
         public static Quaternion Euler(float x, float y, float z)
         {
