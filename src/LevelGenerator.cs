@@ -266,9 +266,9 @@ public class LevelGenerator : MonoBehaviour
 		ShowingSetka();
 		InitObstaclesList();
 		// Remove any player already in the scene so exactly one instance exists after Instantiate.
-		GameObject[] obstacles_destroyer = GameObject.FindGameObjectsWithTag("Player");
-		for (int ii = 0; ii < obstacles_destroyer.Length; ii++) {
-			Destroy(obstacles_destroyer[ii]);
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		for (int ii = 0; ii < players.Length; ii++) {
+			Destroy(players[ii]);
 		}
 		Instantiate(PlayerPrefab);
 
@@ -364,9 +364,9 @@ public class LevelGenerator : MonoBehaviour
 					swarm_quaternion = Quaternion.Euler (0, 0, swarm_current_rot*Time.deltaTime);
 					// Children 0 and 1 keep their rotation. Only children from index 2 on are
 					// spun.
-					for (int ass = 2; ass < activeElements[ii].transform.childCount; ass++)
+					for (int child = 2; child < activeElements[ii].transform.childCount; child++)
 					{
-						activeElements[ii].transform.GetChild(ass).transform.rotation = swarm_quaternion;
+						activeElements[ii].transform.GetChild(child).transform.rotation = swarm_quaternion;
 					}
 				}
 				break;
