@@ -442,8 +442,8 @@ public class LevelGenerator : MonoBehaviour
 		land_renderer.sharedMaterial.mainTextureOffset += scrollingLand*scrollBgObjectsMn*Time.deltaTime;
 		sun_renderer.sharedMaterial.mainTextureOffset += scrollingSun*scrollBgObjectsMn*Time.deltaTime;
 		montains_renderer.sharedMaterial.mainTextureOffset += scrollingMontains*scrollBgObjectsMn*Time.deltaTime;
-		// Once the texture offset passes 1 it snaps back to the layer's starting offset. These
-		// start values match the ones GameRestart writes.
+		// Once the texture offset passes 1 it snaps back to the layer's starting offset, the one
+		// GameRestart writes.
 		if(clouds_renderer.sharedMaterial.mainTextureOffset.x >= 1)
 		{
 			clouds_renderer.sharedMaterial.mainTextureOffset = scrollingClouds0;
@@ -675,10 +675,10 @@ public class LevelGenerator : MonoBehaviour
 		Invoke ("AdditionalPortalClear", 0.1f);
 		
 		//Scrolling Background
-		clouds_renderer.sharedMaterial.mainTextureOffset = new Vector2(0,0);
-		land_renderer.sharedMaterial.mainTextureOffset = new Vector2(0,-0.005f);
-		sun_renderer.sharedMaterial.mainTextureOffset = new Vector2(-0.1f,0.01f);
-		montains_renderer.sharedMaterial.mainTextureOffset = new Vector2(0,-0.006f);
+		clouds_renderer.sharedMaterial.mainTextureOffset = scrollingClouds0;
+		land_renderer.sharedMaterial.mainTextureOffset = scrollingLand0;
+		sun_renderer.sharedMaterial.mainTextureOffset = scrollingSun0;
+		montains_renderer.sharedMaterial.mainTextureOffset = scrollingMontains0;
 
 		if(!VideoController.Instance.isVideoPlay)
 		{
@@ -749,13 +749,12 @@ public class LevelGenerator : MonoBehaviour
 	{
 		// Clear the latch so the next swarm records its own starting height as the swing centre.
 		definition_h = false;
-		int rnd = 0;
 		if(stupid_obstacles.Count > 0)
 		{
 			// Always takes the head of the list and removes it. Each obstacle is used at most once
 			// until InitObstaclesList refills the list. An empty list spawns nothing but still
 			// updates the distance map.
-			GameObject temp = stupid_obstacles[rnd];
+			GameObject temp = stupid_obstacles[0];
 			stupid_obstacles.Remove(temp);
 			activeElements.Add(temp);
 			temp.GetComponent<Obstacles>().ActivateChild();
@@ -765,10 +764,9 @@ public class LevelGenerator : MonoBehaviour
 	
 	public void GenerateBulletObstacles()
 	{
-		int rnd = 0;
 		if(bullets_obstacles.Count > 0)
 		{
-			GameObject temp = bullets_obstacles[rnd];
+			GameObject temp = bullets_obstacles[0];
 			
 			// Move the fired bullet to the end of the pool so shots cycle round-robin through it.
 			// With 3 bullets the order is A, B, C, A and so on.
